@@ -1,8 +1,6 @@
 // Stand-in for the phone's touch screen (TouchPanel of Microsoft.Xna.Framework.Input.Touch).
 // MonoGame DesktopGL feeds no touches, so the mouse's left button is taken as one finger:
 // Pressed on the first frame it is down, Moved while it is held, Released on the frame it comes up.
-using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Input;
 
 namespace Microsoft.Xna.Framework.Input.Touch
 {

@@ -64,11 +64,12 @@ namespace BelteRo.Tests
             return eggs.Cast<GameplayScreen.EggStruct>().Any(e => e.m_nCurrType == type);
         }
 
-        // 转动 120 度时 (5,3) 得到 (6,3) 的颜色 1, 与 (5,2) (6,2) 凑成三个同色
-        static uint[] SetUpMatch(GameplayScreen.EggStruct[,] eggs)
+        // 中心点的第 nSource 个蛋涂成颜色 1: 转到 (5,3) 时与 (5,2) (6,2) 凑成三个同色
+        static uint[] SetUpMatch(GameplayScreen.EggStruct[,] eggs, int nSource)
         {
             ColourBoard(eggs);
-            eggs[5, 2].m_dwColor = eggs[6, 2].m_dwColor = eggs[6, 3].m_dwColor = 1;
+            eggs[5, 2].m_dwColor = eggs[6, 2].m_dwColor = 1;
+            eggs[Turned[nSource].X, Turned[nSource].Y].m_dwColor = 1;
             return Turned.Select(p => Colour(eggs, p)).ToArray();
         }
 
@@ -132,22 +133,24 @@ namespace BelteRo.Tests
             }
         }
 
-        [Fact]
-        public void TurnWithMatchBurstsTripleAndScores()
+        // 120 度: 0 <- 2, 1 <- 0, 2 <- 1; 240 度: 0 <- 1, 1 <- 2, 2 <- 0
+        [Theory]
+        [InlineData(120, 2, 0, 1)]
+        [InlineData(240, 1, 2, 0)]
+        public void TurnWithMatchBurstsTripleAndScores(int nDegree, int nTo0, int nTo1, int nTo2)
         {
             using (BelteRoGame game = Play.Start())
             {
                 GameplayScreen screen = NewGame(game);
                 GameplayScreen.EggStruct[,] eggs = Eggs(screen);
-                uint[] v = SetUpMatch(eggs);
+                uint[] v = SetUpMatch(eggs, nTo0);
 
                 TapCentre(screen, Turned);
-                Play.Frames(game, 11);
+                Play.Frames(game, nDegree / 10 - 1);
                 Assert.Equal(0u, Value(screen, "g_dwGamePoint"));
                 Play.Frames(game, 1);
 
-                // 120 度: 0 <- 2, 1 <- 0, 2 <- 1
-                Assert.Equal(new[] { 1u, v[0], v[1] }, Turned.Select(p => Colour(eggs, p)));
+                Assert.Equal(new[] { 1u, v[nTo1], v[nTo2] }, Turned.Select(p => Colour(eggs, p)));
                 Assert.All(Beside.Append(Turned[0]), p => Assert.Equal(EGG_TYPE.EGG_TYPE_DISAPPEAR, Type(eggs, p)));
                 Assert.Equal(EGG_TYPE.EGG_TYPE_NORMAL, Type(eggs, Turned[1]));
                 Assert.Equal(30u, Value(screen, "g_dwGamePoint"));
@@ -160,37 +163,13 @@ namespace BelteRo.Tests
         }
 
         [Fact]
-        public void TurnAt240DegreesTakesColoursInThatOrder()
-        {
-            using (BelteRoGame game = Play.Start())
-            {
-                GameplayScreen screen = NewGame(game);
-                GameplayScreen.EggStruct[,] eggs = Eggs(screen);
-                ColourBoard(eggs);
-                // 转动 240 度时 (5,3) 得到 (6,4) 的颜色 1
-                eggs[5, 2].m_dwColor = eggs[6, 2].m_dwColor = eggs[6, 4].m_dwColor = 1;
-                uint[] v = Turned.Select(p => Colour(eggs, p)).ToArray();
-
-                TapCentre(screen, Turned);
-                Play.Frames(game, 23);
-                Assert.Equal(0u, Value(screen, "g_dwGamePoint"));
-                Play.Frames(game, 1);
-
-                // 240 度: 0 <- 1, 1 <- 2, 2 <- 0
-                Assert.Equal(new[] { 1u, v[2], v[0] }, Turned.Select(p => Colour(eggs, p)));
-                Assert.Equal(EGG_TYPE.EGG_TYPE_DISAPPEAR, Type(eggs, Turned[0]));
-                Assert.Equal(30u, Value(screen, "g_dwGamePoint"));
-            }
-        }
-
-        [Fact]
         public void RefillFallsFromAboveAndChainsCombo()
         {
             using (BelteRoGame game = Play.Start())
             {
                 GameplayScreen screen = NewGame(game);
                 GameplayScreen.EggStruct[,] eggs = Eggs(screen);
-                SetUpMatch(eggs);
+                SetUpMatch(eggs, 2);
                 // 新蛋的颜色全为 1: 顶部补充的三个蛋凑成三个同色
                 Play.Set(screen, "g_nHard", 1);
                 uint[] column2 = Enumerable.Range(0, 5).Select(i => eggs[i, 2].m_dwColor).ToArray();
