@@ -263,6 +263,10 @@ namespace BelteRo
         {
             particles = null;
 
+#if !XBOX
+            Accelerometer.Stop();
+#endif
+
             base.UnloadContent();
         }
 
@@ -533,7 +537,7 @@ namespace BelteRo
                     case TouchLocationState.Pressed:
                         bFlag = true;
                         TouchLocation t1;
-                        t1 = touchState[0];
+                        t1 = tl;
                         DealLeftUp(t1.Position);
                         break;
                     case TouchLocationState.Moved:
@@ -1389,7 +1393,8 @@ namespace BelteRo
                 if (stream != null)
                 {
                     BinaryReader reader = new BinaryReader(stream);
-                    g_dwGamePoint = reader.ReadUInt32();
+                    // 上一局的得分不带入新游戏，只取回最大连击数
+                    reader.ReadUInt32();
                     g_nMaxComboCount = reader.ReadUInt32();
                     stream.Close();
                 }

@@ -28,5 +28,10 @@ namespace Microsoft.Devices.Sensors
         public void Start()
         {
         }
+
+        // Nor to stop.
+        public void Stop()
+        {
+        }
     }
 }

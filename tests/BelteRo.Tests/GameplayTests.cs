@@ -201,7 +201,7 @@ namespace BelteRo.Tests
         }
 
         [Fact]
-        public void BackSavesScoreForNextGame()
+        public void BackSavesScoreAndNextGameStartsFromZero()
         {
             using (BelteRoGame game = Play.Start())
             {
@@ -224,7 +224,7 @@ namespace BelteRo.Tests
 
                 GameplayScreen next = new GameplayScreen();
                 manager.AddScreen(next);
-                Assert.Equal(1230u, Value(next, "g_dwGamePoint"));
+                Assert.Equal(0u, Value(next, "g_dwGamePoint"));
                 Assert.Equal(7u, Value(next, "g_nMaxComboCount"));
             }
         }
