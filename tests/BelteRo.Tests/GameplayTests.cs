@@ -14,12 +14,11 @@ namespace BelteRo.Tests
         static readonly Point[] Turned = { new Point(5, 3), new Point(6, 4), new Point(6, 3) };
         static readonly Point[] Beside = { new Point(5, 2), new Point(6, 2) };
 
-        // 新游戏加入真实的 ScreenManager, 得分与最大连击清零
+        // 新游戏加入真实的 ScreenManager, 清掉存档读回的最大连击
         static GameplayScreen NewGame(BelteRoGame game)
         {
             GameplayScreen screen = new GameplayScreen();
             Play.Screens(game).AddScreen(screen);
-            Play.Set(screen, "g_dwGamePoint", 0u);
             Play.Set(screen, "g_nMaxComboCount", 0u);
             return screen;
         }
