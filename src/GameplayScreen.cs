@@ -484,7 +484,7 @@ namespace BelteRo
                                                         new Color(255, 255, 255, 255),
                                                         0,
                                                         new Vector2(game_number[g_ComboStruct.m_nCombo / 10].Width / 2, game_number[g_ComboStruct.m_nCombo / 10].Height / 2),
-                                                        1 + (float)1,
+                                                        2.0f,
                                                         new SpriteEffects(),
                                                         0);
                     }
@@ -494,7 +494,7 @@ namespace BelteRo
                                                      new Color(255, 255, 255, 255),
                                                      0,
                                                      new Vector2(game_number[g_ComboStruct.m_nCombo % 10].Width / 2, game_number[g_ComboStruct.m_nCombo % 10].Height / 2),
-                                                     1 + (float)1,
+                                                     2.0f,
                                                      new SpriteEffects(),
                                                      0);
                 }
@@ -536,9 +536,7 @@ namespace BelteRo
                 {
                     case TouchLocationState.Pressed:
                         bFlag = true;
-                        TouchLocation t1;
-                        t1 = tl;
-                        DealLeftUp(t1.Position);
+                        DealLeftUp(tl.Position);
                         break;
                     case TouchLocationState.Moved:
                         break;
