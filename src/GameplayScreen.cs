@@ -152,7 +152,7 @@ namespace BelteRo
         ShowComboStruct g_ComboStruct;
 
         // 随机数--生成
-        System.Random ro;
+        System.Random random;
 
         // 音乐
         SoundEffect backSound;
@@ -194,7 +194,7 @@ namespace BelteRo
                 g_nCenterPos[i].Init();
             }
 
-            ro = new Random();
+            random = new Random();
             Init(40, 120, 4);
         }
         
@@ -634,7 +634,7 @@ namespace BelteRo
                         }
 
                         // 给方块赋值
-                        g_nEggArray[i, j].m_dwColor = (uint)ro.Next(g_nHard) + 1;
+                        g_nEggArray[i, j].m_dwColor = (uint)random.Next(g_nHard) + 1;
 
                         // 设置无效区域节点
                         if ((j % 2 == 1) && (i == 11))
@@ -1241,7 +1241,7 @@ namespace BelteRo
                     {
                         g_nEggArray[x1, y1].m_nCurrType = EGG_TYPE.EGG_TYPE_ADD;
                         g_nEggArray[x1, y1].m_nPara1 = g_nBaseY - EGG_JIAN_HEIGHT * (nColumArray[y1]++);    // 防止一直添加方块而不进行消赛
-                        g_nEggArray[x1, y1].m_dwColor = (uint)ro.Next(g_nHard) + 1;
+                        g_nEggArray[x1, y1].m_dwColor = (uint)random.Next(g_nHard) + 1;
 
                         if (y1 % 2 == 0)
                         {
@@ -1261,7 +1261,7 @@ namespace BelteRo
                     {
                         g_nEggArray[x2, y2].m_nCurrType = EGG_TYPE.EGG_TYPE_ADD;
                         g_nEggArray[x2, y2].m_nPara1 = g_nBaseY - EGG_JIAN_HEIGHT * (nColumArray[y2]++);    // 防止一直添加方块而不进行消赛
-                        g_nEggArray[x2, y2].m_dwColor = (uint)ro.Next(g_nHard) + 1;
+                        g_nEggArray[x2, y2].m_dwColor = (uint)random.Next(g_nHard) + 1;
 
                         if (y2 % 2 == 0)
                         {
@@ -1281,7 +1281,7 @@ namespace BelteRo
                     {
                         g_nEggArray[x3, y3].m_nCurrType = EGG_TYPE.EGG_TYPE_ADD;
                         g_nEggArray[x3, y3].m_nPara1 = g_nBaseY - EGG_JIAN_HEIGHT * (nColumArray[y3]++);    // 防止一直添加方块而不进行消赛
-                        g_nEggArray[x3, y3].m_dwColor = (uint)ro.Next(g_nHard) + 1;
+                        g_nEggArray[x3, y3].m_dwColor = (uint)random.Next(g_nHard) + 1;
 
                         if (y3 % 2 == 0)
                         {
