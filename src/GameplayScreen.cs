@@ -763,7 +763,7 @@ namespace BelteRo
         {
             int nCount = 0;
 
-            for (int i = 1; i < 8; i++)
+            for (int i = 1; i < EGG_GAME_SCREEN_WIDTH; i++)
             {
                 if (y - i >= 0)
                 {
@@ -785,9 +785,9 @@ namespace BelteRo
         {
             int nCount = 0;
 
-            for (int i = 1; i < 8; i++)
+            for (int i = 1; i < EGG_GAME_SCREEN_WIDTH; i++)
             {
-                if (y + i < 8)
+                if (y + i < EGG_GAME_SCREEN_WIDTH)
                 {
                     if (getEggType(x, y + i) != EGG_TYPE.EGG_TYPE_NONE)
                     {
@@ -908,7 +908,7 @@ namespace BelteRo
                 {
                     if (g_nEggArray[i, j].m_nCurrType == EGG_TYPE.EGG_TYPE_NORMAL)
                     {
-                        dwColorArray[i * 8 + j] = g_nEggArray[i, j].m_dwColor;
+                        dwColorArray[i * EGG_GAME_SCREEN_WIDTH + j] = g_nEggArray[i, j].m_dwColor;
                     }
                 }
             }
@@ -940,15 +940,15 @@ namespace BelteRo
                 // 转动 只保存转动后的结果 并不真的改变当前的位置
                 if (nDegree == 120)
                 {
-                     dwColorArray[x1 * 8 + y1] = dwValue3;
-                     dwColorArray[x2 * 8 + y2] = dwValue1;
-                     dwColorArray[x3 * 8 + y3] = dwValue2;
+                     dwColorArray[x1 * EGG_GAME_SCREEN_WIDTH + y1] = dwValue3;
+                     dwColorArray[x2 * EGG_GAME_SCREEN_WIDTH + y2] = dwValue1;
+                     dwColorArray[x3 * EGG_GAME_SCREEN_WIDTH + y3] = dwValue2;
                 }
                 else if (nDegree == 240)
                 {
-                     dwColorArray[x2 * 8 + y2] = dwValue3;
-                     dwColorArray[x1 * 8 + y1] = dwValue2;
-                     dwColorArray[x3 * 8 + y3] = dwValue1;
+                     dwColorArray[x2 * EGG_GAME_SCREEN_WIDTH + y2] = dwValue3;
+                     dwColorArray[x1 * EGG_GAME_SCREEN_WIDTH + y1] = dwValue2;
+                     dwColorArray[x3 * EGG_GAME_SCREEN_WIDTH + y3] = dwValue1;
                 }
             }
 
@@ -965,9 +965,9 @@ namespace BelteRo
                      x3 = g_nCenterPos[i].m_nEggX[2];
                      y3 = g_nCenterPos[i].m_nEggY[2];
 
-                     dwValue1 = dwColorArray[x1 * 8 + y1];
-                     dwValue2 = dwColorArray[x2 * 8+ y2];
-                     dwValue3 = dwColorArray[x3 * 8 + y3];
+                     dwValue1 = dwColorArray[x1 * EGG_GAME_SCREEN_WIDTH + y1];
+                     dwValue2 = dwColorArray[x2 * EGG_GAME_SCREEN_WIDTH + y2];
+                     dwValue3 = dwColorArray[x3 * EGG_GAME_SCREEN_WIDTH + y3];
 
                     // 有符合三相同的
                     if ((dwValue1 == dwValue2) && (dwValue2 == dwValue3))
@@ -984,15 +984,15 @@ namespace BelteRo
                          g_nEggArray[x1, y1].m_nCurrType = EGG_TYPE.EGG_TYPE_NORMAL;
                          g_nEggArray[x1, y1].m_nPara1 = 0;
                          g_nEggArray[x1, y1].m_nPara2 = 0;
-                         g_nEggArray[x1, y1].m_dwColor = dwColorArray[x1 * 8 + y1];
+                         g_nEggArray[x1, y1].m_dwColor = dwColorArray[x1 * EGG_GAME_SCREEN_WIDTH + y1];
                          g_nEggArray[x2, y2].m_nCurrType = EGG_TYPE.EGG_TYPE_NORMAL;
                          g_nEggArray[x2, y2].m_nPara1 = 0;
                          g_nEggArray[x2, y2].m_nPara2 = 0;
-                         g_nEggArray[x2, y2].m_dwColor = dwColorArray[x2 * 8 + y2];
+                         g_nEggArray[x2, y2].m_dwColor = dwColorArray[x2 * EGG_GAME_SCREEN_WIDTH + y2];
                          g_nEggArray[x3, y3].m_nCurrType = EGG_TYPE.EGG_TYPE_NORMAL;
                          g_nEggArray[x3, y3].m_nPara1 = 0;
                          g_nEggArray[x3, y3].m_nPara2 = 0;
-                         g_nEggArray[x3, y3].m_dwColor = dwColorArray[x3 * 8 + y3];
+                         g_nEggArray[x3, y3].m_dwColor = dwColorArray[x3 * EGG_GAME_SCREEN_WIDTH + y3];
 
                          
                         return true;
@@ -1218,9 +1218,9 @@ namespace BelteRo
 
             int nCenterNum = 192;
 
-            int[] nColumArray = new int[8];
+            int[] nColumArray = new int[EGG_GAME_SCREEN_WIDTH];
 
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < EGG_GAME_SCREEN_WIDTH; i++)
             {
                 nColumArray[i] = 1;
             }
